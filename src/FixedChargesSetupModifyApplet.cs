@@ -4,6 +4,7 @@ using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 using Welririx.Core;
 using Welririx.Core.Business;
+using Welririx.ILib.Billing;
 
 namespace Welririx.Billing
 {

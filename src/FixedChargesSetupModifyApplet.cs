@@ -184,10 +184,10 @@ namespace Welririx.Billing
         {
             Result l_enmResult = Result.Success;
             l_enmResult += base.InfoNextButtonClicked(p_objFixedChargeSetupKey, p_bIswinClosed);
-            // Only keys above 1 are re-bound when moving to another record. Lower keys keep the
-            // screen as it is.
+            // Only stored keys, 1 or more, are re-bound when moving to another record. Lower keys
+            // keep the screen as it is.
             if (l_enmResult.IsSuccess && p_objFixedChargeSetupKey != null
-                 && (Converter.CastToInt(p_objFixedChargeSetupKey) > 1))
+                 && (Converter.CastToInt(p_objFixedChargeSetupKey) >= 1))
             {
                 IFixedChargesSetup l_objFixedChargeSetUp = CompList.GetByID(m_FIXEDCHARGESETUP) as IFixedChargesSetup;
                 if (l_objFixedChargeSetUp != null)
@@ -215,7 +215,7 @@ namespace Welririx.Billing
             Result l_enmResult = Result.Success;
             l_enmResult += base.InfoPreviousButtonClicked(p_objFixedChargeSetupKey, p_bIswinClosed);
             if (l_enmResult.IsSuccess && p_objFixedChargeSetupKey != null
-                    && (Converter.CastToInt(p_objFixedChargeSetupKey) > 1))
+                    && (Converter.CastToInt(p_objFixedChargeSetupKey) >= 1))
             {
                 IFixedChargesSetup l_objFixedChargeSetUp = CompList.GetByID(m_FIXEDCHARGESETUP) as IFixedChargesSetup;
                 if (l_objFixedChargeSetUp != null)
@@ -892,7 +892,7 @@ namespace Welririx.Billing
                 if (l_objFixedChargeSetup != null)
                 {
                     //In modify mode
-                    if (l_objFixedChargeSetup.FixChgSuKey > 1)
+                    if (l_objFixedChargeSetup.FixChgSuKey >= 1)
                     {
                         l_enmResult += l_objFixedChargeSetup.LoadByKey();
                         if (l_enmResult.IsSuccess)

@@ -182,7 +182,7 @@ namespace Welririx.UI.Web
             if (m_screens.Count > 0)
             {
                 VisualApplet l_applet = m_screens.Last();
-                l_text.AppendLine("== " + l_applet.Title + " (" + l_applet.Page.AppRelativeVirtualPath + ", " + l_applet.Mode + ") ==");
+                l_text.AppendLine("== " + (string.IsNullOrEmpty(l_applet.Title) ? "" : l_applet.Title + " ") + "(" + l_applet.Page.AppRelativeVirtualPath + ", " + l_applet.Mode + ") ==");
                 foreach (Control l_control in Controls(l_applet.Page).Where(c => c.Visible))
                 {
                     l_text.Append(Describe(l_control));

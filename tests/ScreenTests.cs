@@ -215,6 +215,7 @@ namespace FixedCharges.Tests
             AddScreen("SEMI_ANNUALLY", "06/30");
             string l_sScreen = Do("OnSaveFixedChargeSetUp");
             Assert.Contains("! validation ebBillingThroughDate2: A value is required.", l_sScreen);
+            Assert.DoesNotContain("Enter the billed through date", l_sScreen);
             Assert.Equal(0L, Count("FixedChargesSetup"));
         }
 

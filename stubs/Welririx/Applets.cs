@@ -136,7 +136,10 @@ namespace Welririx.UI.Web
             return CloseModalView(false);
         }
 
-        /// <summary>Closes this child and hands the values to the parent's close handler.</summary>
+        /// <summary>
+        /// Closes this child and hands the values to the parent's close handler; the stand-in closes
+        /// the same way whatever p_bCancelled says.
+        /// </summary>
         public Result CloseModalView(bool p_bCancelled, params object[] p_objValues)
         {
             CleanUpStateSettings();

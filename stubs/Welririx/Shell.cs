@@ -58,13 +58,7 @@ namespace Welririx.UI.Web
                 int l_iEquals = p_sLine.IndexOf('=');
                 if (l_iEquals > 0 && !p_sLine.Substring(0, l_iEquals).Contains(" "))
                 {
-                    IValueControl l_control = l_applet.FindControl(p_sLine.Substring(0, l_iEquals).Trim()) as IValueControl;
-                    if (l_control == null)
-                    {
-                        return new Result(this, 0, ResultSeverity.Severe, "No control " + p_sLine.Substring(0, l_iEquals));
-                    }
-                    l_control.Value = p_sLine.Substring(l_iEquals + 1);
-                    return Result.Success;
+                    return l_applet.SetControlValueContaining(p_sLine.Substring(0, l_iEquals).Trim(), p_sLine.Substring(l_iEquals + 1));
                 }
                 return Invoke(l_applet, l_sWords[0], l_sWords.Skip(1).ToArray<object>());
             });

@@ -196,9 +196,10 @@ namespace Welririx.UI.Web.Controls
         public void Bind()
         {
             m_rows.Clear();
+            string[] l_sColumns = Columns.Split(',');
             foreach (object l_objRow in (IEnumerable)((VisualPage)Page).Applet.CompList.GetByID(ComponentID))
             {
-                m_rows.Add(Columns.Split(',').Select(c => Cell(l_objRow.GetType().GetProperty(c).GetValue(l_objRow))).ToArray());
+                m_rows.Add(l_sColumns.Select(c => Cell(l_objRow.GetType().GetProperty(c).GetValue(l_objRow))).ToArray());
             }
         }
 

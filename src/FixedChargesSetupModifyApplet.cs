@@ -151,10 +151,14 @@ namespace Welririx.Billing
             }
             if (l_enmResult.IsSuccess)
             {
-                // Populate the global state values of applet
-                SaveStateValue(m_SVMODALWINDOW, p_bIsModalWindow);
+                // Populate the global state values of applet. The flag is read as set or not, so
+                // it is saved only for a modal opening.
+                if (p_bIsModalWindow)
+                {
+                    SaveStateValue(m_SVMODALWINDOW, p_bIsModalWindow);
+                }
 
-                l_enmResult += OpenFixedChargeInfoViewer(p_iFixedChargeSetupkey, true);
+                l_enmResult += OpenFixedChargeInfoViewer(p_iFixedChargeSetupkey, p_bIsModalWindow);
             }
             return l_enmResult;
         }

@@ -420,10 +420,10 @@ namespace Welririx.Billing
                                 }
                                 else
                                 {
-                                    // A box before the last that is not later than the previous
-                                    // date is still accepted when it is earlier than the date in
-                                    // the following box.
-                                    if (l_dBillThroughDate > l_datPreDate || l_dBillThroughDate < (l_datPreFirstDate))
+                                    // A box before the last that gets here is not later than the
+                                    // previous date, so this test does not pass it and it fails
+                                    // below: each box must come after the one before it.
+                                    if (l_dBillThroughDate > l_datPreDate && l_dBillThroughDate < (l_datPreFirstDate))
                                     {
                                         if (l_iDate < p_iDates)
                                         {
@@ -454,9 +454,8 @@ namespace Welririx.Billing
                                     }
                                     else
                                     {
-                                        // A box before the last that is neither later than the
-                                        // previous date nor earlier than the following one fails
-                                        // here.
+                                        // A box before the last that is not later than the
+                                        // previous date fails here.
                                         p_bValidSetup = false;
                                         l_enmResult += DisplayMessage(m_INVALIDBILLEDTHROUGHDATE, l_iDate, NullDefault.StringDefault);
                                         break;

@@ -319,12 +319,13 @@ namespace Welririx.Billing
                                     if (l_enmResult.IsSuccess)
                                     {
                                         IsClean = true;
-                                        // The modal flag comes from InitView(key, true). Without
+                                        // The modal flag comes from InitView(key, true); the modal
+                                        // child closes with "Save" so the list reloads. Without
                                         // it the page stays open and shows a success message.
                                         l_objModalView = GetStateValue(m_SVMODALWINDOW);
                                         if (l_objModalView != null)
                                         {
-                                            l_enmResult += CloseModalView();
+                                            l_enmResult += CloseModalView(false, "Save");
                                         }
                                         else
                                         {

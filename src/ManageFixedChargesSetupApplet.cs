@@ -202,9 +202,9 @@ namespace Welririx.Billing
 			if (p_objUpdatedFixedChargeKeys != null
 				&& p_objUpdatedFixedChargeKeys.Length > 0)
 			{
-				// No close handler is passed, so saving an edit does not reload the list through
-				// OnCloseFixedChargeSetup.
-				eResult = CallChildApplet(m_FIXEDCHARGESSETUPMODIFYMoniker, null, Converter.CastToInt(p_objUpdatedFixedChargeKeys[0]),true);
+				// Saving an edit closes the child with "Save", and OnCloseFixedChargeSetup reloads
+				// the list.
+				eResult = CallChildApplet(m_FIXEDCHARGESSETUPMODIFYMoniker, new EventDelegate(OnCloseFixedChargeSetup), Converter.CastToInt(p_objUpdatedFixedChargeKeys[0]),true);
 			}
 			return eResult;
 		}

@@ -119,7 +119,7 @@ namespace Welririx.Billing
             else
             {
                 //Pass a null component error for BOM
-                l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_InitViewNullObj"));
             }
             if (l_enmResult.IsSuccess)
@@ -146,7 +146,7 @@ namespace Welririx.Billing
             else
             {
                 //Pass a null component error for BOM
-                l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_InitViewNullObj"));
             }
             if (l_enmResult.IsSuccess)
@@ -201,7 +201,7 @@ namespace Welririx.Billing
                 else
                 {
                     //Pass a null component error for BOM
-                    l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                    l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                         ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_InfoNextButtonClickedNullObj"));
                 }
             }
@@ -229,7 +229,7 @@ namespace Welririx.Billing
                 else
                 {
                     //Pass a null component error for BOM
-                    l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                    l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_InfoPreviousButtonClickedNullObj"));
                 }
             }
@@ -260,7 +260,7 @@ namespace Welririx.Billing
             else
             {
                 //Pass a null component error for BOM
-                l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                 ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_OnChangeFrequencyTypeNullObj"));
             }
             return l_enmResult;
@@ -346,7 +346,7 @@ namespace Welririx.Billing
                 else
                 {
                     //Pass a null component error for BOM
-                    l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                    l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                         ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_OnSaveFixedChargeSetUpNullObj"));
                 }
             }
@@ -484,7 +484,7 @@ namespace Welririx.Billing
                 else
                 {
                     //Pass a control not found error
-                    l_enmResult += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
+                    l_enmResult += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
                                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_BindBillThroughDatesNullObj"));
                 }
             }
@@ -799,7 +799,7 @@ namespace Welririx.Billing
                     }
                     catch
                     {
-                        l_enmResult += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Severe,
+                        l_enmResult += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Severe,
                                                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_PopulateFrequencyDropDownFaillOperation"));
                     }
                     if (l_enmResult.IsSuccess)
@@ -813,14 +813,14 @@ namespace Welririx.Billing
                 else
                 {
                     //Pass a null component error for BOM
-                    l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                    l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                                                 ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_PopulateFrequencyDropDownNullFixedChargesSetup"));
                 }
             }
             else
             {
                 //Pass a control not found error
-                l_enmResult += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
+                l_enmResult += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
                                             ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_PopulateFrequencyDropDownNullControl"));
             }
             return l_enmResult;
@@ -923,7 +923,7 @@ namespace Welririx.Billing
                 else
                 {
                     //Pass a null component error for BOM
-                    l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                    l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_RenderFixedChargesSetupPageNullObj"));
                 }
             }
@@ -955,7 +955,7 @@ namespace Welririx.Billing
                 else
                 {
                     //Pass a control not found error
-                    l_enmResult += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
+                    l_enmResult += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
                                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_BindBillThroughDatesNullObj"));
                 }
             }
@@ -1044,7 +1044,7 @@ namespace Welririx.Billing
             else
             {
                 //Pass a control not found error
-                l_enmResult += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
+                l_enmResult += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Severe,
                          ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_SetupNavigationBarNullNavBar"));
             }
             return l_enmResult;
@@ -1083,7 +1083,7 @@ namespace Welririx.Billing
             else
             {
                 //Pass a null component error for BOM
-                l_enmResult += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
+                l_enmResult += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Severe,
                     ServerApplication.Strings.LoadLocalString("FixedChargesSetupModifyApplet_CheckExistingFrequenciesNullObj"));
             }
             return l_enmResult;

@@ -383,19 +383,19 @@ namespace Welririx.Billing
                     DateTime l_dBillThroughDate = NullDefault.DateTimeDefault;
                     // Parse the month day
                     l_enmResult += ParseBillThroughDate(l_iDate, Converter.CastToString(l_objBilledThroughDate), out l_dBillThroughDate);
-                    DateTime l_datPreFirstDate = NullDefault.DateTimeDefault;
+                    DateTime l_datNextDate = NullDefault.DateTimeDefault;
                     // Besides its own date, each step also parses a neighbour: the following box,
                     // or box 1 for the last box. That neighbour is the bound a wrapping date is
                     // checked against.
                     if (l_iDate < p_iDates)
                     {
-                        object l_objPrevFirstBilledThroughDate = GetControlValueContaining("ebBillingThroughDate" + (l_iDate + 1));
-                        l_enmResult += ParseBillThroughDate(l_iDate + 1, Converter.CastToString(l_objPrevFirstBilledThroughDate), out l_datPreFirstDate);
+                        object l_objNextBilledThroughDate = GetControlValueContaining("ebBillingThroughDate" + (l_iDate + 1));
+                        l_enmResult += ParseBillThroughDate(l_iDate + 1, Converter.CastToString(l_objNextBilledThroughDate), out l_datNextDate);
                     }
                     else
                     {
-                        object l_objPrevFirstBilledThroughDate = GetControlValueContaining("ebBillingThroughDate" + 1);
-                        l_enmResult += ParseBillThroughDate(1, Converter.CastToString(l_objPrevFirstBilledThroughDate), out l_datPreFirstDate);
+                        object l_objNextBilledThroughDate = GetControlValueContaining("ebBillingThroughDate" + 1);
+                        l_enmResult += ParseBillThroughDate(1, Converter.CastToString(l_objNextBilledThroughDate), out l_datNextDate);
                     }
                     // A failed parse of either date stops this step. The loop still goes on to the
                     // next box.
@@ -424,7 +424,7 @@ namespace Welririx.Billing
                                     // A box before the last that gets here is not later than the
                                     // previous date, so this test does not pass it and it fails
                                     // below: each box must come after the one before it.
-                                    if (l_dBillThroughDate > l_datPreDate && l_dBillThroughDate < (l_datPreFirstDate))
+                                    if (l_dBillThroughDate > l_datPreDate && l_dBillThroughDate < l_datNextDate)
                                     {
                                         if (l_iDate < p_iDates)
                                         {
@@ -439,7 +439,7 @@ namespace Welririx.Billing
                                     // earlier than 03/31; 06/30 fails.
                                     if (l_iDate == p_iDates)
                                     {
-                                        if (l_dBillThroughDate < (l_datPreFirstDate) || l_dBillThroughDate > l_datPreDate)
+                                        if (l_dBillThroughDate < l_datNextDate || l_dBillThroughDate > l_datPreDate)
                                         {
                                             l_enmResult += AssignDateToObject(p_objFixedChargeSetUp, l_dBillThroughDate, l_iDate);
                                             continue;

@@ -495,51 +495,51 @@ namespace Welririx.Billing
         /// Method to assign date to billed through date
         /// </summary>
         /// <param name="p_objFixedChargeSetUp"></param>
-        /// <param name="dBillThroughDate"></param>
-        /// <param name="counter"></param>
+        /// <param name="p_dBillThroughDate"></param>
+        /// <param name="p_iDate"></param>
         /// <returns>Returns result of operation in an object</returns>
-        private Result AssignDateToObject(IFixedChargesSetup p_objFixedChargeSetUp, DateTime dBillThroughDate, int counter)
+        private Result AssignDateToObject(IFixedChargesSetup p_objFixedChargeSetUp, DateTime p_dBillThroughDate, int p_iDate)
         {
             Result l_enmResult = Result.Success;
 
-            // Counters outside 1 to 12 are ignored without a result.
-            switch (counter)
+            // Box numbers outside 1 to 12 are ignored without a result.
+            switch (p_iDate)
             {
                 case 1:
-                    p_objFixedChargeSetUp.BilledThroughDate1 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate1 = p_dBillThroughDate;
                     break;
                 case 2:
-                    p_objFixedChargeSetUp.BilledThroughDate2 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate2 = p_dBillThroughDate;
                     break;
                 case 3:
-                    p_objFixedChargeSetUp.BilledThroughDate3 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate3 = p_dBillThroughDate;
                     break;
                 case 4:
-                    p_objFixedChargeSetUp.BilledThroughDate4 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate4 = p_dBillThroughDate;
                     break;
                 case 5:
-                    p_objFixedChargeSetUp.BilledThroughDate5 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate5 = p_dBillThroughDate;
                     break;
                 case 6:
-                    p_objFixedChargeSetUp.BilledThroughDate6 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate6 = p_dBillThroughDate;
                     break;
                 case 7:
-                    p_objFixedChargeSetUp.BilledThroughDate7 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate7 = p_dBillThroughDate;
                     break;
                 case 8:
-                    p_objFixedChargeSetUp.BilledThroughDate8 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate8 = p_dBillThroughDate;
                     break;
                 case 9:
-                    p_objFixedChargeSetUp.BilledThroughDate9 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate9 = p_dBillThroughDate;
                     break;
                 case 10:
-                    p_objFixedChargeSetUp.BilledThroughDate10 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate10 = p_dBillThroughDate;
                     break;
                 case 11:
-                    p_objFixedChargeSetUp.BilledThroughDate11 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate11 = p_dBillThroughDate;
                     break;
                 case 12:
-                    p_objFixedChargeSetUp.BilledThroughDate12 = dBillThroughDate;
+                    p_objFixedChargeSetUp.BilledThroughDate12 = p_dBillThroughDate;
                     break;
             }
             return l_enmResult;
@@ -666,10 +666,10 @@ namespace Welririx.Billing
         /// To display the message
         /// </summary>
         /// <param name="p_sMessageID"></param>
-        /// <param name="p_iDates"></param>
+        /// <param name="p_iDate"></param>
         /// <param name="p_sMessageParam"></param>
         /// <returns>Returns result of operation in an object</returns>
-        private Result DisplayMessage(string p_sMessageID, int p_iDates, string p_sMessageParam)
+        private Result DisplayMessage(string p_sMessageID, int p_iDate, string p_sMessageParam)
         {
             Result l_enmResult = Result.Success;
             string l_sMessage = NullDefault.StringDefault;
@@ -687,12 +687,12 @@ namespace Welririx.Billing
             {
                 // A positive box index puts focus and the message on that box. Otherwise the
                 // message appears in an error message box with the screen title.
-                if (p_iDates > NullDefault.IntDefault)
+                if (p_iDate > NullDefault.IntDefault)
                 {
-                    l_enmResult += Page.AddCommand(new CmdSetFocus("ebBillingThroughDate" + p_iDates));
+                    l_enmResult += Page.AddCommand(new CmdSetFocus("ebBillingThroughDate" + p_iDate));
                     if (l_enmResult.IsSuccess)
                     {
-                        l_enmResult += Page.AddCommand(new CmdSetValidationMsg("ebBillingThroughDate" + p_iDates, l_sMessage));
+                        l_enmResult += Page.AddCommand(new CmdSetValidationMsg("ebBillingThroughDate" + p_iDate, l_sMessage));
                     }
                 }
                 else
@@ -829,11 +829,11 @@ namespace Welririx.Billing
         /// <summary>
         /// Method to parse the billed through dates
         /// </summary>
-        /// <param name="p_iDates"></param>
+        /// <param name="p_iDate"></param>
         /// <param name="p_sBillThroughDate"></param>
         /// <param name="p_dBillThroughDate"></param>
         /// <returns>Returns result of operation in an object</returns>
-        private Result ParseBillThroughDate(int p_iDates, String p_sBillThroughDate, out DateTime p_dBillThroughDate)
+        private Result ParseBillThroughDate(int p_iDate, String p_sBillThroughDate, out DateTime p_dBillThroughDate)
         {
             Result l_enmResult = Result.Success;
             p_dBillThroughDate = NullDefault.DateTimeDefault;
@@ -871,7 +871,7 @@ namespace Welririx.Billing
             // database pattern as its format argument.
             if (l_enmResult.IsSuccess && p_dBillThroughDate == NullDefault.DateTimeDefault)
             {
-                l_enmResult += DisplayMessage(m_INVALIDBILLEDTHROUGHDATEFORMAT, p_iDates, l_sShortDatePatternDB);
+                l_enmResult += DisplayMessage(m_INVALIDBILLEDTHROUGHDATEFORMAT, p_iDate, l_sShortDatePatternDB);
             }
             return l_enmResult;
         }

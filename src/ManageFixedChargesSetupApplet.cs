@@ -114,7 +114,7 @@ namespace Welririx.Billing
 				// The cap is the number of names declared in FixedChargesFrequency, including
 				// Unknown, so with one setup per frequency the button stops opening the child
 				// applet once every name is used. Adding an enum member raises the cap by one.
-				if (objFixedChargesSetupCollection.Count < (FixedChargesFrequency.Unknown.GetType().GetEnumValues().Length))
+				if (objFixedChargesSetupCollection.Count < typeof(FixedChargesFrequency).GetEnumValues().Length)
 				{
 					eResult = CallChildApplet(m_FIXEDCHARGESSETUPMODIFYMoniker, new EventDelegate(OnCloseFixedChargeSetup), NullDefault.IntDefault, true);
 				}

@@ -131,11 +131,6 @@ namespace Welririx.UI.Web
             return AppletShell.Current.Open(p_sMoniker, p_onClose, p_objInitViewArgs);
         }
 
-        public Result CloseModalView()
-        {
-            return CloseModalView(false);
-        }
-
         /// <summary>
         /// Closes this child and hands the values to the parent's close handler; the stand-in closes
         /// the same way whatever p_bCancelled says.
